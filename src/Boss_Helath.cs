@@ -4,7 +4,6 @@ public class Boss_Helath : MonoBehaviour
 {
     public int maxHealth=100;
     int currentHealth;
-    // Start is called before the first frame update
     void Start()
     {
         currentHealth=maxHealth;

@@ -1,5 +1,5 @@
-// Stand-in for Unity's 2D physics (not Unity itself): colliders are boxes centred on their object, bodies
-// move by their velocity, and there is no gravity and no push between bodies.
+// Stand-in for Unity's 2D physics (not Unity itself): colliders are boxes centred on their object, bodies move
+// by their velocity; no gravity, no push.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,11 +8,9 @@ namespace UnityEngine;
 
 public class Collider2D : Component
 {
-    public Vector2 size = new Vector2(1f, 1f);
+    public Vector2 size = new(1f, 1f);
     public bool isTrigger;
 }
-
-public class BoxCollider2D : Collider2D { }
 
 public class Collision2D
 {
@@ -27,7 +25,7 @@ public class Rigidbody2D : Component
 
 public static class Physics2D
 {
-    internal static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
+    internal static HashSet<(Collider2D, Collider2D)> contacts = new();
 
     static List<Collider2D> Colliders() => Engine.Live().SelectMany(o => o.components.OfType<Collider2D>()).ToList();
 
@@ -36,14 +34,13 @@ public static class Physics2D
 
     public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) => OverlapCircleAll(point, radius, layerMask).FirstOrDefault();
 
-    /// <summary>How far a box of that size at that point lies outside the collider on each axis.</summary>
     static Vector2 Gap(Collider2D c, Vector2 point, float width, float height)
     {
         Vector3 o = c.transform.position;
         return new Vector2(Math.Max(Math.Abs(point.x - o.x) - (c.size.x + width) / 2, 0f), Math.Max(Math.Abs(point.y - o.y) - (c.size.y + height) / 2, 0f));
     }
 
-    /// <summary>One step: bodies move, then contacts begun or ended since the last step are told to both sides.</summary>
+    /// <summary>Bodies move; contacts begun or ended since the last step are told to both sides.</summary>
     internal static void Step()
     {
         foreach (Rigidbody2D body in Engine.Live().Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null))
@@ -62,7 +59,6 @@ public static class Physics2D
     {
         bool trigger = pair.a.isTrigger || pair.b.isTrigger;
         foreach (var (self, other) in new[] { pair, (pair.b, pair.a) })
-            foreach (MonoBehaviour s in self.gameObject.components.OfType<MonoBehaviour>().ToList())
-                Engine.Call(s, (trigger ? "OnTrigger" : "OnCollision") + phase + "2D", trigger ? other : new Collision2D { gameObject = other.gameObject });
+            self.gameObject.SendMessage((trigger ? "OnTrigger" : "OnCollision") + phase + "2D", trigger ? other : new Collision2D { gameObject = other.gameObject });
     }
 }

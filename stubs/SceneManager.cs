@@ -1,4 +1,4 @@
-// Stand-in for Unity's scene manager (not Unity itself): a load takes effect at the end of the frame (Engine.Frame).
+// Stand-in for Unity's scene manager (not Unity itself): a load happens at the end of Engine.Frame.
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI (not Unity itself): nothing is drawn; alpha, fill and text are kept for the host to read.
+// Stand-in for Unity's UI (not Unity itself): nothing is drawn.
 using System;
 
 namespace UnityEngine.UI;
@@ -15,7 +15,6 @@ public class Image : Component
 {
     public readonly CanvasRenderer canvasRenderer = new CanvasRenderer();
     public float fillAmount = 1f;
-    /// <summary>Fades over scaled time; the stand-in has no unscaled clock.</summary>
     public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => canvasRenderer.Fade(alpha, duration);
 }
 

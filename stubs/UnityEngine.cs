@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine (not Unity itself): only the members that the game's scripts call, doing
-// their work plainly. Nothing is rendered and no sound is output: sounds and animations print a line.
+// Stand-in for the Unity engine (not Unity itself): the members that the scripts call; sounds print a line.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,24 +6,22 @@ using System.Linq;
 
 namespace UnityEngine;
 
-public struct Vector2
+public struct Vector2(float x, float y)
 {
-    public float x, y;
-    public Vector2(float x, float y) { this.x = x; this.y = y; }
-    public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-    public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-    public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y);
-    public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
+    public float x = x, y = y;
+    public static Vector2 operator +(Vector2 a, Vector2 b) => new(a.x + b.x, a.y + b.y);
+    public static Vector2 operator *(Vector2 a, float d) => new(a.x * d, a.y * d);
+    public static implicit operator Vector3(Vector2 v) => new(v.x, v.y);
+    public static implicit operator Vector2(Vector3 v) => new(v.x, v.y);
 }
 
-public struct Vector3
+public struct Vector3(float x, float y, float z = 0f)
 {
-    public float x, y, z;
-    public Vector3(float x, float y, float z = 0f) { this.x = x; this.y = y; this.z = z; }
+    public float x = x, y = y, z = z;
     public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-    public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-    public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-    public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+    public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
+    public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
+    public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
     public static bool operator ==(Vector3 a, Vector3 b) => (a - b).magnitude < 1e-5f;
     public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
     public override string ToString() => $"({x:0.##}, {y:0.##})";
@@ -43,7 +40,7 @@ public static class Mathf
 public struct LayerMask
 {
     public int value;
-    public static implicit operator LayerMask(int v) => new LayerMask { value = v };
+    public static implicit operator LayerMask(int v) => new() { value = v };
     public static implicit operator int(LayerMask m) => m.value;
 }
 
@@ -51,10 +48,9 @@ public enum KeyCode { E, F, Q, W }
 
 public class SerializeField : Attribute { }
 
-public class WaitForSeconds
+public class WaitForSeconds(float seconds)
 {
-    public float seconds;
-    public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    public float seconds = seconds;
 }
 
 public static class Time
@@ -63,10 +59,10 @@ public static class Time
     public static float deltaTime => fixedDeltaTime * timeScale;
 }
 
-/// <summary>The host sets the keys of this frame (left, right, space, mouse0, q, escape...); they clear after it.</summary>
+/// <summary>The host sets this frame's keys by name; they clear after it.</summary>
 public static class Input
 {
-    public static readonly HashSet<string> keys = new HashSet<string>();
+    public static readonly HashSet<string> keys = new();
     public static bool GetKey(KeyCode key) => keys.Contains(key.ToString().ToLower());
     public static bool GetKeyDown(KeyCode key) => GetKey(key);
     public static bool GetKeyDown(string name) => keys.Contains(name);
@@ -97,7 +93,7 @@ public class GameObject : Object
     public string name, tag = "Untagged";
     public int layer;
     public bool activeSelf = true;
-    public readonly List<Component> components = new List<Component>();
+    public readonly List<Component> components = new();
     public readonly Transform transform;
     public GameObject(string name)
     {
@@ -115,13 +111,8 @@ public class GameObject : Object
         return c;
     }
     public static GameObject Find(string name) => Engine.objects.Find(o => o.name == name && o.activeSelf);
-    /// <summary>Calls that method on every script of the object, as a button or an animation event does.</summary>
-    public void SendMessage(string methodName)
-    {
-        var receivers = components.OfType<MonoBehaviour>().Where(s => Engine.Method(s, methodName) != null).ToList();
-        if (receivers.Count == 0) Console.WriteLine($"SendMessage {methodName} has no receiver!");
-        receivers.ForEach(s => Engine.Call(s, methodName));
-    }
+    public void SendMessage(string methodName, object value = null) =>
+        components.OfType<MonoBehaviour>().ToList().ForEach(s => Engine.Call(s, methodName, value));
 }
 
 public class Component : Object
@@ -132,14 +123,14 @@ public class Component : Object
     public T GetComponent<T>() => gameObject.GetComponent<T>();
 }
 
-/// <summary>A child follows its parent's position, x scale and turn about y, the only turn here.</summary>
+/// <summary>A child follows its parent's position, x scale and turn about y (the only turn).</summary>
 public class Transform : Component
 {
-    public Vector3 localPosition, localScale = new Vector3(1f, 1f, 1f);
+    public Vector3 localPosition, localScale = new(1f, 1f, 1f);
     Transform parentTransform;
     float angleY;
-    public Vector3 right => new Vector3((float)Math.Cos(angleY * Math.PI / 180), 0f, -(float)Math.Sin(angleY * Math.PI / 180));
-    public Vector3 up => new Vector3(0f, 1f);
+    public Vector3 right => new((float)Math.Cos(angleY * Math.PI / 180), 0f, -(float)Math.Sin(angleY * Math.PI / 180));
+    public Vector3 up => new(0f, 1f);
     public void Rotate(float x, float y, float z) => angleY += y;
     float Mirror => parentTransform.localScale.x * parentTransform.right.x;
     public Vector3 position
@@ -168,11 +159,10 @@ public class MonoBehaviour : Component
 
 public class Animator : Component
 {
-    public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
     public void Play(string stateName) => Console.WriteLine($"{name} plays {stateName}");
     public void SetTrigger(string trigger) => Console.WriteLine($"{name} triggers {trigger}");
-    public void SetFloat(string key, float value) => parameters[key] = value;
-    public void SetBool(string key, bool value) => parameters[key] = value;
+    public void SetFloat(string key, float value) { }
+    public void SetBool(string key, bool value) { }
 }
 
 public class AudioSource : Component
