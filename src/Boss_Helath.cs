@@ -1,19 +1,10 @@
 using UnityEngine;
 
-public class Boss_Helath : MonoBehaviour
+// The Beast takes damage as an enemy does, but leaves a horcrux when killed; the level gates count them.
+public class Boss_Helath : EnemyAttack
 {
-    public int maxHealth=100;
-    int currentHealth;
-    void Start()
-    {
-        currentHealth=maxHealth;
-    }
-    public void TakeDamage(int damage){
-        currentHealth-=damage;
-        if(currentHealth<=0){
-            // A killed Beast leaves a horcrux; the level gates count them.
-            PlayerController.total_horcrux++;
-            Destroy(gameObject);
-        }
+    protected override void Die(){
+        PlayerController.total_horcrux++;
+        Destroy(gameObject);
     }
 }

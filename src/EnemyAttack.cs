@@ -11,8 +11,12 @@ public class EnemyAttack : MonoBehaviour
     public void TakeDamage(int damage){
         currentHealth-=damage;
         if(currentHealth<=0){
-            score.count++;
-            Destroy(gameObject);
+            Die();
         }
+    }
+    // A killed Kaali adds one to the score label.
+    protected virtual void Die(){
+        score.count++;
+        Destroy(gameObject);
     }
 }

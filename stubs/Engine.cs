@@ -16,10 +16,12 @@ public static class Engine
 
     internal static List<GameObject> Live() => objects.Where(o => o.activeSelf).ToList();
 
-    /// <summary>Unity's messages may be private, so they are found by reflection.</summary>
+    /// <summary>Unity's messages may be private, also in a base class, so they are found by reflection.</summary>
     internal static object Call(MonoBehaviour s, string name, object arg = null)
     {
-        MethodInfo m = s.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        MethodInfo m = null;
+        for (Type t = s.GetType(); m == null && t != null; t = t.BaseType)
+            m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         return m?.Invoke(s, m.GetParameters().Length == 0 ? null : new[] { arg });
     }
 
