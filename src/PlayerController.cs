@@ -44,6 +44,7 @@ public class PlayerController : MonoBehaviour
     private bool isGrounded;
     private bool isAttack;
     private bool isPressF;
+    private bool isPressQ,isPressW,isPressFire1;
     private bool isLevel2;
     public Transform attackPoint; 
     public LayerMask enemyLayers;
@@ -67,11 +68,13 @@ public class PlayerController : MonoBehaviour
         {
             isPressF=true;
         }
+        // Key-downs wait here for the next physics step.
+        isPressQ|=Input.GetKeyDown(KeyCode.Q);
+        isPressW|=Input.GetKeyDown(KeyCode.W);
+        isPressFire1|=Input.GetButtonDown("Fire1");
        
         if(isDamage==true){
-            // Runs every frame while on a trap, so damage scales with frame rate; health is
-            // decremented by 1 per frame.
-            Health_Bar.health-=1;
+            Health_Bar.health-=Time.deltaTime/Time.fixedDeltaTime;
         }
         
 
@@ -84,9 +87,7 @@ public class PlayerController : MonoBehaviour
         if(isLevel2==true&&isPressF==true){
             SceneManager.LoadScene("Level2");
         }
-        // Stays true on every physics step until the scene changes, so healthCount drops, Death
-        // replays and a new death coroutine starts each step.
-        if(Health_Bar.health<=0){
+        if(Health_Bar.health<=0&&!dead){
             dead=true;
         healthCount--;
         print("Player is Dead");
@@ -95,12 +96,10 @@ public class PlayerController : MonoBehaviour
         }
          
         //Jump
-        if(isGrounded&&Input.GetAxis("Jump")>0){
-            // AddForce applies every physics step while grounded and Jump is held, so the impulse
-            // can stack over several steps before leaving the ground.
+        if(isGrounded&&Input.GetAxis("Jump")>0&&rBody.velocity.y<=0){
             rBody.AddForce(new Vector2(0,jumpForce));
         }
-        if (Input.GetButtonDown("Fire1"))
+        if (isPressFire1)
         {
             anim.Play("Shield");
         }
@@ -119,7 +118,7 @@ public class PlayerController : MonoBehaviour
             Flip();
         }
         //Sheild
-        if(Input.GetKeyDown(KeyCode.Q))
+        if(isPressQ)
         {   
                 // Q turns the shield on and E turns it off; nothing else clears it.
                 isShield=true;
@@ -130,15 +129,16 @@ public class PlayerController : MonoBehaviour
         }
        
         //jump Attack
-        if(Input.GetKeyDown(KeyCode.W)&&!isGrounded){
+        if(isPressW&&!isGrounded){
             // isAttack marks an airborne attack for the animator; grounded attacks clear it.
             isAttack=true;
             Attack();
         }
-        else if(Input.GetKeyDown(KeyCode.W)&&isGrounded){
+        else if(isPressW&&isGrounded){
             isAttack=false;
             Attack();
         }
+        isPressQ=isPressW=isPressFire1=false;
         
         anim.SetFloat("xSpeed",Mathf.Abs(rBody.velocity.x));
         anim.SetFloat("ySpeed",Mathf.Abs(rBody.velocity.y));

@@ -31,7 +31,7 @@ public static class Engine
         if (routine.MoveNext()) coroutines.Add((owner, routine, Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0f)));
     }
 
-    /// <summary>Start; FixedUpdate and physics unless time stands; Update; coroutines; destroys; a scene load.</summary>
+    /// <summary>Start; FixedUpdate and physics while fixedTime lags; Update; coroutines; destroys; a scene load.</summary>
     public static void Frame()
     {
         foreach (MonoBehaviour s in Live().SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(s => !s.started).ToList())
@@ -39,7 +39,7 @@ public static class Engine
             s.started = true;
             if (Call(s, "Start") is IEnumerator routine) StartCoroutine(s, routine);
         }
-        if (Time.timeScale > 0f)
+        for (; Time.fixedTime < Time.time + Time.deltaTime / 2; Time.fixedTime += Time.fixedDeltaTime)
         {
             Live().ForEach(o => o.SendMessage("FixedUpdate"));
             Physics2D.Step();

@@ -55,8 +55,8 @@ public class WaitForSeconds(float seconds)
 
 public static class Time
 {
-    public static float timeScale = 1f, fixedDeltaTime = 0.02f, time;
-    public static float deltaTime => fixedDeltaTime * timeScale;
+    public static float timeScale = 1f, fixedDeltaTime = 0.02f, captureDeltaTime = 0.02f, time, fixedTime;
+    public static float deltaTime => captureDeltaTime * timeScale;
 }
 
 /// <summary>The host sets this frame's keys by name; they clear after it.</summary>

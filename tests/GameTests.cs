@@ -14,7 +14,7 @@ public class GameTests
 
     static void Load(string scene)
     {
-        (score.count, PlayerController.total_horcrux, Time.timeScale) = (0, 0, 1f);
+        (score.count, PlayerController.total_horcrux, Time.timeScale, Time.captureDeltaTime) = (0, 0, 1f, 0.02f);
         SceneManager.LoadScene(scene);
         Run("wait 2");
     }
@@ -108,14 +108,16 @@ public class GameTests
     {
         Load("Level1");
         Text label = Find<score>().GetComponent<Text>();
-        Run("w");
+        Run("w", "");
         Assert.Equal((null, "Score 1"), (GameObject.Find("Gholum"), label.text));
-        Run("w");
+        Run("w", "");
         Assert.True(GameObject.Find("Kaali") && GameObject.Find("Beast"));
-        Run("w");
+        Run("w", "");
         Assert.Equal((null, null, "Score 2", 1), (GameObject.Find("Kaali"), GameObject.Find("Beast"), label.text, PlayerController.total_horcrux));
         Assert.Equal("sound AttackSound #1\n", Run("Player.AttackSound"));
         Assert.Contains("gizmo circle (0.5, 0) r=0.5", Run("gizmos"));
+        Time.captureDeltaTime = 0.01f;
+        Assert.Equal("Player triggers Attack\n", Run("", "w", "", ""));
     }
 
     [Fact]
@@ -142,8 +144,8 @@ public class GameTests
     {
         Load("Level1");
         Health_Bar.health = 0f;
-        Assert.Equal("Player is Dead\nPlayer plays Death\n", Run(""));
-        Run("wait 98");
+        Assert.Equal("Player is Dead\nPlayer plays Death\n", Run("", ""));
+        Run("wait 97");
         Assert.Equal("Level1", Scene);
         Run("wait 2");
         Assert.Equal("GameOver", Scene);
@@ -185,7 +187,7 @@ public class GameTests
         Run("Boss.LookAtPlayer", "Boss.LookAtPlayer");
         Assert.Equal((true, -1f), (boss.isFlipped, boss.transform.right.x));
         Assert.Equal("hello\nsound Hurt #1\n", Run("Boss.Attack"));
-        Assert.Equal("Player plays Shield\nhello\nsound Block #1\nsound Axe #1\n", Run("q mouse0", "Boss.Attack", "Boss.Axe_Sound"));
+        Assert.Equal("Player plays Shield\nhello\nsound Block #1\nsound Axe #1\n", Run("q mouse0", "", "Boss.Attack", "Boss.Axe_Sound"));
         Assert.Equal((80f, 0.8f), (Health_Bar.health, bar.fillAmount));
         Assert.Equal("hello\nsound Hurt #2\n", Run("e", "Boss.Attack"));
         Stand(new Vector3(-4f, 0f));
