@@ -48,12 +48,10 @@ public class PlayerController : MonoBehaviour
     private bool isLevel2;
     public Transform attackPoint; 
     public LayerMask enemyLayers;
-    Vector2 temp;
     public int i;
     // Start is called before the first frame update
     void Start()
     {
-        temp=transform.localPosition;
         rBody=GetComponent<Rigidbody2D>();
         anim=GetComponent<Animator>();
     }
@@ -149,8 +147,7 @@ public class PlayerController : MonoBehaviour
     }
     private bool GroundCheck()
     {
-        bool isGrounded =Physics2D.OverlapCircle(groundCheckPos.position,groundCheckRadius,whatIsGround);
-        return isGrounded;
+        return Physics2D.OverlapCircle(groundCheckPos.position,groundCheckRadius,whatIsGround);
 
     }
     public void TakeDamage(float attackDamage){
