@@ -7,18 +7,18 @@ public class Pause : MonoBehaviour
     /// <summary>
     /// Pause state: 0 running, 1 paused; Update toggles between them on Escape.
     /// </summary>
-    private int i;
+    private int pauseState;
     
     public void Pause1()
     {
-        i=1;
+        pauseState=1;
         // Freezing timeScale halts physics and scaled timers, so anything that should keep moving
         // while paused must use unscaled time.
         Time.timeScale=0f;
         PauseMenu.SetActive(true);
     }
    public void Resume(){
-       i=0;
+       pauseState=0;
        PauseMenu.SetActive(false);
        Time.timeScale=1f;
    }
@@ -36,11 +36,11 @@ public class Pause : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(Input.GetKeyDown("escape")&& i==0)
+        if(Input.GetKeyDown("escape")&& pauseState==0)
         {
             Pause1();
         }
-        else if(Input.GetKeyDown("escape")&&i==1)
+        else if(Input.GetKeyDown("escape")&&pauseState==1)
         {
             Resume();
         }
